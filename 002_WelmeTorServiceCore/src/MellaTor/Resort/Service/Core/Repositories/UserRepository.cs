@@ -1,16 +1,19 @@
-using MellaTor.Resort.Service.Core.Dtos.User;
-using MellaTor.Resort.Service.Core.Extensions;
-using MellaTor.Resort.Service.Core.Helper;
-using MellaTor.Resort.Service.Core.Interfaces;
-using MellaTor.Resort.Service.DataModels;
-using MellaTor.Resort.Service.EntityFrameworkCore;
+using WelmeTor.Service.Core.Dtos.Common;
+using WelmeTor.Service.Core.Dtos.Enums;
+using WelmeTor.Service.Core.Dtos.List;
+using WelmeTor.Service.Core.Dtos.User;
+using WelmeTor.Service.Core.Extensions;
+using WelmeTor.Service.Core.Helper;
+using WelmeTor.Service.Core.Interfaces;
+using WelmeTor.Service.DataModels;
+using WelmeTor.Service.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore;
 using System;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 
-namespace MellaTor.Resort.Service.Core.Repositories
+namespace WelmeTor.Service.Core.Repositories
 {
     /// <summary>
     /// Repository for staff accounts; each user is expected to have one UserRole row, read and
@@ -186,6 +189,116 @@ namespace MellaTor.Resort.Service.Core.Repositories
                 LastLogin = user.LastLogin != null ? (DateTime?)user.LastLogin.Value : null,
                 RoleId = userRoles.RoleId,
                 Roles = null
+            };
+        }
+
+        /// <summary>
+        /// Same paging rules as the visitor list: PageNo is zero-based, and a PageSize of 0 or
+        /// less returns every matching user. Deleted users are left out, and Roles holds the
+        /// role's name.
+        /// </summary>
+        public CommonResponse<ListReponseContent<UserListResponseDto>> GetUsers(UserListRequestDto requestDto)
+        {
+            IQueryable<UserListResponseDto> query = DbContext.Users
+            .Where(u => u.IsDeleted == null || u.IsDeleted == false)
+            .Join(DbContext.UserRoles, u => u.Id, r => r.UserId, (u, r) => new UserListResponseDto
+            {
+                Id = u.Id,
+                Name = u.Name,
+                Email = u.Email,
+                RoleId = r.RoleId,
+                Active = u.IsActive == 1,
+                LastLogin = u.LastLogin
+            })
+            .OrderByDescending(u => u.Id);
+            var search = requestDto.ColumnValueSearchlist;
+            if (search != null)
+            {
+                if (!string.IsNullOrEmpty(search.SeachId))
+                {
+                    query = query.Where(x => x.Id.ToString().Contains(search.SeachId));
+                }
+                if (!string.IsNullOrEmpty(search.SeachName))
+                {
+                    query = query.Where(x => x.Name.Contains(search.SeachName));
+                }
+                if (!string.IsNullOrEmpty(search.SeachEmail))
+                {
+                    query = query.Where(x => x.Email.Contains(search.SeachEmail));
+                }
+                if (!string.IsNullOrEmpty(search.SeachIsActive))
+                {
+                    // Matched against the bool's text, as the visitor list does with ApprovalStatus.
+                    query = query.Where(x => x.Active.ToString().Contains(search.SeachIsActive));
+                }
+                if (!string.IsNullOrEmpty(search.SeachRole))
+                {
+                    // Role names live in UserRolesEnum, not in the database, so the text is turned
+                    // into the role ids whose name holds it.
+                    var roleIds = System.Enum.GetValues<UserRolesEnum>()
+                        .Where(r => r.ToString().Contains(search.SeachRole, StringComparison.OrdinalIgnoreCase))
+                        .Select(r => (long)r).ToList();
+                    query = query.Where(x => roleIds.Contains(x.RoleId));
+                }
+            }
+            if (!string.IsNullOrWhiteSpace(requestDto.SortBy) && !string.IsNullOrWhiteSpace(requestDto.SortDir))
+            {
+                var asc = requestDto.SortDir.ToLower() == "asc";
+                switch (requestDto.SortBy.ToLower())
+                {
+                    case "id":
+                        query = asc ? query.OrderBy(x => x.Id) : query.OrderByDescending(x => x.Id);
+                        break;
+                    case "name":
+                        query = asc ? query.OrderBy(x => x.Name) : query.OrderByDescending(x => x.Name);
+                        break;
+                    case "email":
+                        query = asc ? query.OrderBy(x => x.Email) : query.OrderByDescending(x => x.Email);
+                        break;
+                    case "role":
+                        query = asc ? query.OrderBy(x => x.RoleId) : query.OrderByDescending(x => x.RoleId);
+                        break;
+                    case "active":
+                        query = asc ? query.OrderBy(x => x.Active) : query.OrderByDescending(x => x.Active);
+                        break;
+                    case "lastlogin":
+                        query = asc ? query.OrderBy(x => x.LastLogin) : query.OrderByDescending(x => x.LastLogin);
+                        break;
+                }
+            }
+            var total = query.Count();
+            var totalPages = requestDto.PageSize > 0 ? (int)Math.Ceiling((decimal)total / requestDto.PageSize) : 0;
+            var sort = new Sort { Empty = total == 0, Sorted = true, Unsorted = false };
+            var users = requestDto.PageSize > 0
+                ? query.Skip(requestDto.PageNo * requestDto.PageSize).Take(requestDto.PageSize).ToList()
+                : query.ToList();
+            users.ForEach(x => x.Roles = ((UserRolesEnum)x.RoleId).ToString());
+            return new CommonResponse<ListReponseContent<UserListResponseDto>>
+            {
+                Message = "Successfully got list of users.",
+                Data = new ListReponseContent<UserListResponseDto>
+                {
+                    Content = users,
+                    Pageable = new Pageable
+                    {
+                        Sort = sort,
+                        Offset = requestDto.PageNo * requestDto.PageSize,
+                        PageNumber = requestDto.PageNo,
+                        PageSize = requestDto.PageSize,
+                        Paged = true,
+                        UnPaged = false
+                    },
+                    TotalElements = total,
+                    TotalPages = totalPages,
+                    Last = requestDto.PageNo == totalPages - 1,
+                    Size = requestDto.PageSize,
+                    Number = requestDto.PageNo,
+                    Sort = sort,
+                    NumberOfElements = users.Count,
+                    First = requestDto.PageNo == 0,
+                    Empty = total == 0
+                },
+                Code = 200
             };
         }
 

@@ -1,14 +1,14 @@
-using MellaTor.Resort.Service.Core.Dtos.VisitorMember;
-using MellaTor.Resort.Service.Core.Extensions;
-using MellaTor.Resort.Service.Core.Helper;
-using MellaTor.Resort.Service.Core.Interfaces;
-using MellaTor.Resort.Service.DataModels;
-using MellaTor.Resort.Service.EntityFrameworkCore;
+using WelmeTor.Service.Core.Dtos.VisitorMember;
+using WelmeTor.Service.Core.Extensions;
+using WelmeTor.Service.Core.Helper;
+using WelmeTor.Service.Core.Interfaces;
+using WelmeTor.Service.DataModels;
+using WelmeTor.Service.EntityFrameworkCore;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace MellaTor.Resort.Service.Core.Repositories
+namespace WelmeTor.Service.Core.Repositories
 {
     /// <summary>
     /// Repository for the members of a visitor's party; deletes are soft, done by setting
