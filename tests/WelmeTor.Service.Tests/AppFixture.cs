@@ -59,6 +59,34 @@ namespace WelmeTor.Service.Tests
             return mails;
         }
 
+        /// <summary>
+        /// Registers a visitor anonymously, as a guest's device does, and finds its id through the
+        /// list, since the create response carries none.
+        /// </summary>
+        public async Task<long> Register(string name, string email, string phone, string room, string signature, params string[] members)
+        {
+            var request = new
+            {
+                visitor_name = name,
+                visitor_email = email,
+                visitor_phone = phone,
+                visitor_room_no = room,
+                visitor_consent = true,
+                visitor_signature = signature,
+                members = members.Select(m => new { member_first_name = m, member_last_name = "Guest", member_age = "9" })
+            };
+            var client = Anonymous();
+            client.DefaultRequestHeaders.UserAgent.ParseAdd("Mozilla/5.0 (iPhone) Mobile");
+            (await client.PostAsJsonAsync("api/v1/visitors", request)).EnsureSuccessStatusCode();
+            var list = await List(await LoggedIn(), new { pageSize = 10, colunmValueSearchlist = new { name } });
+            return (long)list["content"][0]["id"];
+        }
+
+        public static async Task<JsonNode> List(HttpClient client, object request, string path = "api/v1/visitorlist")
+        {
+            return (await Json(await client.PostAsJsonAsync(path, request)))["data"];
+        }
+
         public static Task<byte[]> Attachment(JsonNode mail, string fileName)
         {
             return Mail.GetByteArrayAsync($"email/{mail["id"]}/attachment/{fileName}");
