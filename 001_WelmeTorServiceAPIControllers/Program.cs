@@ -23,6 +23,7 @@ builder.Services.AddScoped<IS3Repository, S3Repository>();
 builder.Services.AddScoped<IVisitorMemberRepository, VisitorMemberRepository>();
 builder.Services.AddScoped<IVisitorRepository, VisitorRepository>();
 builder.Services.AddScoped<IPDFRepository, PDFRepository>();
+builder.Services.AddScoped<IWeatherRepository, WeatherRepository>();
 builder.Services.AddAuthentication(JwtBearerDefaults.AuthenticationScheme).AddJwtBearer(options =>
 {
     options.TokenValidationParameters = new TokenValidationParameters

@@ -20,5 +20,6 @@ namespace WelmeTor.Service.EntityFrameworkCore
         public DbSet<Permission> Permissions { get; set; }
         public DbSet<UserToken> UserTokens { get; set; }
         public DbSet<RefreshToken> RefreshTokens { get; set; }
+        public DbSet<Weather> Weathers { get; set; }
     }
 }
