@@ -20,7 +20,9 @@ namespace WelmeTor.Service.Tests
         {
             var response = await client.PostAsJsonAsync("api/v1/users", new { name, email, password = Password, active, roleId });
             Assert.Equal(HttpStatusCode.OK, response.StatusCode);
-            return (long)(await AppFixture.Json(response))["data"]["id"];
+            var data = (await AppFixture.Json(response))["data"];
+            Assert.Null(data["password"]);
+            return (long)data["id"];
         }
 
         private static async Task<string> MailedPassword(string email)

@@ -49,13 +49,15 @@ namespace WelmeTor.Service.Tests
         }
 
         [Fact]
-        public async Task Delete_ThenGetAnswers404()
+        public async Task Delete_ThenGetAnswers404_AndTheListLeavesItOut()
         {
             var client = await _app.LoggedIn();
             var id = (long)(await Create(client, "Deleted"))["id"];
 
             Assert.Equal(HttpStatusCode.OK, (await client.DeleteAsync($"api/v1/visitormember/{id}")).StatusCode);
             Assert.Equal(HttpStatusCode.NotFound, (await client.GetAsync($"api/v1/visitormember/{id}")).StatusCode);
+            var list = (await AppFixture.Json(await client.GetAsync("api/v1/visitormembers")))["data"].AsArray();
+            Assert.DoesNotContain(list, m => (long)m["id"] == id);
         }
 
         [Fact]

@@ -51,16 +51,17 @@ namespace WelmeTor.Service.Core.Repositories
             };
             // SaveChanges must run before the members are created, because only then does
             // objVisitor.Id hold the id the database generated for this row.
+            using IDbContextTransaction transaction = this.DbContext.Database.BeginTransaction();
             this.DbContext.Visitors.Add(objVisitor ?? default!);
             this.DbContext.SaveChanges();
-            // Each member is saved through the member repository. This stores the visitor and its
-            // members in separate steps with no shared transaction, so a failing member leaves the
-            // visitor row in place.
+            // Each member is saved through the member repository, on the same context and inside
+            // the visitor's transaction, so a failing member rolls the visitor back with it.
             foreach (var item in visitorRequestDto.Members)
             {
                 item.VisitorId = objVisitor.Id;
                 _visitorMember.CreateVisitorMember(item);
             }
+            transaction.Commit();
             // The response is built from the members read back from the database, not from the
             // request, so it shows what was actually stored.
             var memberdata = DbContext.VisitorMembers.Where(x => x.VisitorId == objVisitor.Id && x.IsDeleted == false).ToList();
@@ -196,12 +197,11 @@ namespace WelmeTor.Service.Core.Repositories
                 if (!string.IsNullOrEmpty(requestDto.ColumnValueSearchlist.Member))
                 {
                     // The member search runs as a subquery on visitor ids. A visitor matches if
-                    // any joined member's first or last name contains the text. This join does not
-                    // check the member's IsDeleted flag, unlike the member lists elsewhere in this
-                    // class.
+                    // any of its members that is not deleted has a first or last name containing
+                    // the text, as in the member lists elsewhere in this class.
                     var memberFilterQuery = DbContext.Visitors
                 .Join(DbContext.VisitorMembers, v => v.Id, vm => vm.VisitorId, (v, vm) => new { v, vm })
-                .Where(x => (x.v.IsDeleted == null || x.v.IsDeleted == false) && 
+                .Where(x => (x.v.IsDeleted == null || x.v.IsDeleted == false) && x.vm.IsDeleted == false &&
                             (x.vm.MemberFirstName.Contains(requestDto.ColumnValueSearchlist.Member) ||
      x.vm.MemberLastName.Contains(requestDto.ColumnValueSearchlist.Member)))
                 .Select(x => x.v.Id);
@@ -292,11 +292,11 @@ namespace WelmeTor.Service.Core.Repositories
                     },
                     TotalElements = total,
                     TotalPages = totalPages,
-                    Last = requestDto.PageNo == totalPages - 1,
+                    Last = requestDto.PageNo >= totalPages - 1,
                     Size = requestDto.PageSize,
                     Number = requestDto.PageNo,
                     Sort = sort,
-                    NumberOfElements = requestDto.PageSize,
+                    NumberOfElements = requestDto.PageSize > 0 ? visitors.Count : total,
                     First = requestDto.PageNo == 0,
                     Empty = total == 0
                 },

@@ -32,10 +32,9 @@ namespace WelmeTor.Service.Core.Dtos.Common
         /// </summary>
         public static string AGREEMENT_PDF_SIXTH_PARAGRAPH = "Child(ern) Names- You Must be the legal guardian of the children to sign on their behalf";
         /// <summary>
-        /// Evaluated once, when the class is first used, so the date part stays the same for the
-        /// life of the process rather than following each generated file. Example: first use on the
-        /// fifth of a month keeps that day's date until the process restarts.
+        /// Evaluated at each use, so the date part is the day each file is generated, also in a
+        /// process that runs past midnight.
         /// </summary>
-        public static string PDF_NAME = "Elravo-Bay-Resort-liability-" + DateTime.Now.ToString("yyyy-MM-dd");
+        public static string PDF_NAME => "Elravo-Bay-Resort-liability-" + DateTime.Now.ToString("yyyy-MM-dd");
     }
 }

@@ -70,6 +70,8 @@ namespace WelmeTor.Service.Core.Repositories
                 return null; // User already exists
             }
 
+            // The user and its role row are saved together or not at all.
+            using var transaction = DbContext.Database.BeginTransaction();
             // Create new user
             var newUser = new User
             {
@@ -86,8 +88,8 @@ namespace WelmeTor.Service.Core.Repositories
             // This first save is what gives newUser its database Id, which the role row below
             // needs as its UserId.
             DbContext.SaveChanges();
-            // RoleId comes in as a value to convert; a value that cannot be converted throws after
-            // the user row is already saved, leaving a user with no role.
+            // RoleId comes in as a value to convert; a value that cannot be converted throws before
+            // the commit, so the user row is rolled back with it.
             var userRoles = new UserRole
             {
                 UserId= newUser.Id,
@@ -96,6 +98,7 @@ namespace WelmeTor.Service.Core.Repositories
 
             DbContext.UserRoles.Add(userRoles);
             DbContext.SaveChanges();
+            transaction.Commit();
 
             // Return response DTO
             return new UserCommonResponseDto
@@ -103,7 +106,7 @@ namespace WelmeTor.Service.Core.Repositories
                 Id = newUser.Id,
                 Name = newUser.Name,
                 Email = newUser.Email,
-                Password = newUser.Password,
+                Password = null,
                 Enabled = newUser.Enabled,
                 Active = newUser.IsActive == 1,
                 RoleId = userRoles.RoleId,
@@ -290,7 +293,7 @@ namespace WelmeTor.Service.Core.Repositories
                     },
                     TotalElements = total,
                     TotalPages = totalPages,
-                    Last = requestDto.PageNo == totalPages - 1,
+                    Last = requestDto.PageNo >= totalPages - 1,
                     Size = requestDto.PageSize,
                     Number = requestDto.PageNo,
                     Sort = sort,

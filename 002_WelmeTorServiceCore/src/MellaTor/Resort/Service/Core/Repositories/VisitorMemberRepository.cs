@@ -90,8 +90,8 @@ namespace WelmeTor.Service.Core.Repositories
 
         public List<VisitorMemberResponseDto> GetVisitorMembers()
         {
-            // This list loads every row, including soft-deleted members, unlike the by-id lookup.
-            var visitorModelMemberList = this.DbContext.VisitorMembers.ToList();
+            // Soft-deleted members are left out, as in the by-id lookup.
+            var visitorModelMemberList = this.DbContext.VisitorMembers.Where(x => x.IsDeleted == false).ToList();
 
             List<VisitorMemberResponseDto> visitorMemberResponseDto = visitorModelMemberList.Select(vm => new VisitorMemberResponseDto()
             {
