@@ -49,9 +49,9 @@ namespace WelmeTor.Service.Core.Repositories
                 UpdatedDate=Helpers.GetCurrentDateTime(),
                 CountOfMembers = memberCount,
             };
+            using IDbContextTransaction transaction = this.DbContext.Database.BeginTransaction();
             // SaveChanges must run before the members are created, because only then does
             // objVisitor.Id hold the id the database generated for this row.
-            using IDbContextTransaction transaction = this.DbContext.Database.BeginTransaction();
             this.DbContext.Visitors.Add(objVisitor ?? default!);
             this.DbContext.SaveChanges();
             // Each member is saved through the member repository, on the same context and inside
